@@ -5,7 +5,7 @@ using System.Xml;
 using System.Xml.Serialization;
 using CommonClassLib;
 using Matrix.Utility;
-using GARVOZA.DBUtility;
+using RGD.DBUtility;
 using System.Linq;
 using System.Data;
 using GetInOutCheckInfo = SelraLix.WMS.getInOutCheckInfo;

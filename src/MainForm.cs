@@ -1,0 +1,43 @@
+using System;
+using System.Drawing;
+using System.ServiceModel;
+using System.Windows.Forms;
+
+namespace SelraLix
+{
+    /// <summary>
+    /// 主窗体: hosts ElleLia at the address in the program's config while it is open, and shows
+    /// that address or why the service did not start.
+    /// </summary>
+    public class MainForm : Form
+    {
+        private ServiceHost _host;
+        private Label _lblState = new Label();
+
+        public MainForm()
+        {
+            Text = "SelraLix";
+            ClientSize = new Size(560, 120);
+            _lblState.Dock = DockStyle.Fill;
+            _lblState.TextAlign = ContentAlignment.MiddleCenter;
+            Controls.Add(_lblState);
+            try
+            {
+                _host = new ServiceHost(typeof(ElleLia));
+                _host.Open();
+                _lblState.Text = "ElleLia 服务已启动：" + _host.Description.Endpoints[0].Address;
+            }
+            catch (Exception ex)
+            {
+                _lblState.Text = "ElleLia 服务启动失败：" + ex.Message;
+            }
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (_host != null && _host.State == CommunicationState.Opened)
+                _host.Close();
+            base.OnFormClosed(e);
+        }
+    }
+}
