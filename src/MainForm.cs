@@ -2,11 +2,12 @@ using System;
 using System.Drawing;
 using System.ServiceModel;
 using System.Windows.Forms;
+using SelraLix.Common;
 
 namespace SelraLix
 {
     /// <summary>
-    /// 主窗体: hosts ElleLia at the address in the program's config while it is open, and shows
+    /// 主窗体: hosts ElleLia at the setting ServiceUrl while it is open, and shows
     /// that address or why the service did not start.
     /// </summary>
     public class MainForm : Form
@@ -23,9 +24,10 @@ namespace SelraLix
             Controls.Add(_lblState);
             try
             {
-                _host = new ServiceHost(typeof(ElleLia));
+                _host = new ServiceHost(typeof(ElleLia), new Uri(StringUtil.GetConfig("ServiceUrl")));
+                _host.AddServiceEndpoint(typeof(IElleLia), new BasicHttpBinding(), "");
                 _host.Open();
-                _lblState.Text = "ElleLia 服务已启动：" + _host.Description.Endpoints[0].Address;
+                _lblState.Text = "ElleLia 服务已启动：" + _host.BaseAddresses[0];
             }
             catch (Exception ex)
             {

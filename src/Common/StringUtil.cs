@@ -1,3 +1,4 @@
+using System.Collections.Specialized;
 using System.Configuration;
 
 namespace SelraLix.Common
@@ -8,11 +9,18 @@ namespace SelraLix.Common
     public static class StringUtil
     {
         /// <summary>
-        /// Returns the appSettings value of the key from the program's config, or null when the key is missing.
+        /// The appSettings of the program's config, read before the first WMS call: under Mono,
+        /// System.Web.Services puts its own config system in place on that call, which no longer
+        /// shows them.
+        /// </summary>
+        private static readonly NameValueCollection _settings = new NameValueCollection(ConfigurationManager.AppSettings);
+
+        /// <summary>
+        /// Returns the value of the key, or null when the key is missing.
         /// </summary>
         public static string GetConfig(string key)
         {
-            return ConfigurationManager.AppSettings[key];
+            return _settings[key];
         }
     }
 }

@@ -1,16 +1,16 @@
-using System.Configuration;
 using System.Data;
 using Npgsql;
+using SelraLix.Common;
 
 namespace RGD.DBUtility
 {
     /// <summary>
     /// 数据访问类. PostgreSQL, through Npgsql, stands in for the SQL Server the statements were
-    /// written for; the connection string is "SelraLix" in the program's config.
+    /// written for; the connection string is the setting ConnectionString.
     /// </summary>
     public abstract class DbHelperSQL
     {
-        public static string connectionString = ConfigurationManager.ConnectionStrings["SelraLix"].ConnectionString;
+        public static string connectionString = StringUtil.GetConfig("ConnectionString");
 
         /// <summary>
         /// A parameter for new SQL; null is sent as NULL.
