@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Reflection;
 using RGD.DBUtility;
 using SelraLix.WCS;
 using static RGD.DBUtility.DbHelperSQL;

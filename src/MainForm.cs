@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.ServiceModel;
+using System.ServiceModel.Description;
 using System.Windows.Forms;
 using SelraLix.Common;
 
@@ -26,6 +27,10 @@ namespace SelraLix
             {
                 _host = new ServiceHost(typeof(ElleLia), new Uri(StringUtil.GetConfig("ServiceUrl")));
                 _host.AddServiceEndpoint(typeof(IElleLia), new BasicHttpBinding(), "");
+                // Calls run on threads of their own, not on the window's; Mono's help page would take
+                // requests to the same address and never answer them.
+                _host.Description.Behaviors.Find<ServiceBehaviorAttribute>().UseSynchronizationContext = false;
+                _host.Description.Behaviors.Find<ServiceDebugBehavior>().HttpHelpPageEnabled = false;
                 _host.Open();
                 _lblState.Text = "ElleLia 服务已启动：" + _host.BaseAddresses[0];
             }
