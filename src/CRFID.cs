@@ -200,8 +200,7 @@ namespace SelraLix
             {
                 if (blnResult)
                 {
-                    // This update has no WHERE clause, so every station row gets split_flag 1.
-                    DbHelperSQL.ExecuteSql(@"update io_rfid set split_flag='1'");
+                    DbHelperSQL.ExecuteSql(@"update io_rfid set split_flag='1' where STATION_CODE=@station", DbHelperSQL.Param("station", bindingdeviceid));
                     return string.Format("<RFIDResponse><Flag>{0}</Flag><Message>{1}</Message></RFIDResponse>盘库扫描成功，{2}目的地址为" + source_cell_code, blnResult ? "1" : "0", strReturnVal, boxrfid);
                 }
                 else
@@ -214,21 +213,25 @@ namespace SelraLix
             {
                 var ss = new GetInStackLocation();
                 GetInStackLocation.DATA point = new Base().DeSerialize<GetInStackLocation.DATA>(strReturnVal);
-                // Substring(0,5) throws when there are no box nodes or the first raw code is
-                // shorter than 5 characters. This check uses the raw first node, not the sorted
-                // list.
-                if (BoxRFIDNodes[0].InnerText.Substring(0,5) == "34005" ||  equip_type == "05")
+                // Substring(0,5) throws when the first raw code is shorter than 5 characters.
+                // This check uses the raw first node, not the sorted list.
+                if (BoxRFIDNodes.Count > 0 && BoxRFIDNodes[0].InnerText.Substring(0,5) == "34005" ||  equip_type == "05")
                 {
                     // A second WMS call asks for a storage slot, and its reply replaces point.
-                    // That LOC_NO becomes the move target.
+                    // That LOC_NO becomes the move target; without a slot the box is refused.
                     blnResult = ss.Notify(task_no, boxrfid, string.Empty, out strReturnVal);
                     point = new Base().DeSerialize<GetInStackLocation.DATA>(strReturnVal);
+                    if (!blnResult)
+                    {
+                        StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Move).ToString(), bindingdeviceid, "12001", boxrfid, ds != null ? ds.BOX_LABLE : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                        return string.Format("<RFIDResponse><Flag>{0}</Flag><Message>{1}</Message></RFIDResponse>", blnResult ? "1" : "0", strReturnVal);
+                    }
                     StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, point.LOC_NO, boxrfid, ds != null ? ds.BOX_LABLE : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
                 }
                 else
                 {
                     // Other boxes are sent to "12003", labelled with the smallest box code.
-                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, "12003", boxrfid, boxcodes[0].ToString(), 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, "12003", boxrfid, boxcodes.Count > 0 ? boxcodes[0].ToString() : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
                 }
                 var dv2 = DbHelperSQL.Query("select * from T_InTask_QTY").Tables[0].DefaultView;
                 if (dv2.Count > 0)

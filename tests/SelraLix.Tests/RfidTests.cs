@@ -1,5 +1,6 @@
 using System.Linq;
 using RGD.DBUtility;
+using SelraLix.WMS;
 using Xunit;
 
 namespace SelraLix.Tests
@@ -53,6 +54,7 @@ namespace SelraLix.Tests
         public void EachRejectionSendsTheBoxTo12001()
         {
             string[] goods13 = Enumerable.Range(1, 13).Select(i => "G" + i).ToArray();
+            string[] freeLocations = { "02-03-02", "02-03-03", "03-02-04", "03-02-05", "03-02-06" };
             var cases = new (System.Action start, string[] boxes, string[] goods, string message)[]
             {
                 (() => { }, new[] { "345610001259" }, new[] { "G1001" }, "未找到下发的任务"),
@@ -61,17 +63,26 @@ namespace SelraLix.Tests
                 (() => StartIn("05", 9), new[] { "340050000001" }, new[] { "G1001" }, "空箱入库时扫到表"),
                 (() => StartIn("01", 9), new[] { "345610001259", "340010041716", "345210003548", "340010013624" }, new string[0], "箱数量不为三"),
                 (() => StartIn("01", 9), new[] { "345610001259" }, new[] { "G2001" }, "条码G2001不在料箱中"),
+                (() => { StartIn("05", 9); foreach (string loc in freeLocations) new uploadStackIODet().Notify("IN01", "1", loc, out _); }, new[] { "340050000001" }, new string[0], "没有空闲库位"),
             };
-            foreach (var c in cases)
+            try
             {
-                Db.Reset();
-                c.start();
-                string reply = Scan("12010", c.boxes, c.goods);
-                Assert.StartsWith("<RFIDResponse><Flag>0</Flag>", reply);
-                Assert.Contains(c.message, reply);
-                Assert.StartsWith("3 12010 12001 ", Assert.Single(Db.Moves()));
+                foreach (var c in cases)
+                {
+                    Db.Reset();
+                    c.start();
+                    string reply = Scan("12010", c.boxes, c.goods);
+                    Assert.StartsWith("<RFIDResponse><Flag>0</Flag>", reply);
+                    Assert.Contains(c.message, reply);
+                    Assert.StartsWith("3 12010 12001 ", Assert.Single(Db.Moves()));
+                }
+                Assert.Equal(9, Db.Value("select count from T_InTask_QTY"));
             }
-            Assert.Equal(9, Db.Value("select count from T_InTask_QTY"));
+            finally
+            {
+                foreach (string loc in freeLocations)
+                    new uploadStackIODet().Notify("IN01", "2", loc, out _);
+            }
         }
 
         [Fact]
@@ -98,14 +109,21 @@ namespace SelraLix.Tests
         public void InventoryTaskSetsTheSplitFlagAndNamesTheSourceCell()
         {
             _service.startInventoryTask("<PARA><EQUIP_TYPE>01</EQUIP_TYPE><TASK_NO>INV01</TASK_NO></PARA>");
-            DbHelperSQL.ExecuteSql("update IO_RFID set SOURCE_CELL_CODE='02-02-03'");
-            Assert.Contains("盘库扫描失败", Scan("12010", new[] { "349990000000" }));
-            Assert.Equal("0", Db.Value("select SPLIT_FLAG from IO_RFID"));
-            string reply = Scan("12010", new[] { "345610001259" }, "G1001");
-            Assert.StartsWith("<RFIDResponse><Flag>1</Flag>", reply);
-            Assert.EndsWith("盘库扫描成功，345610001259目的地址为02-02-03", reply);
-            Assert.Equal("1", Db.Value("select SPLIT_FLAG from IO_RFID"));
-            Assert.Empty(Db.Moves());
+            DbHelperSQL.ExecuteSql("update IO_RFID set SOURCE_CELL_CODE='02-02-03'; insert into IO_RFID (STATION_CODE) values ('12020')");
+            try
+            {
+                Assert.Contains("盘库扫描失败", Scan("12010", new[] { "349990000000" }));
+                Assert.Equal("0", Db.Value("select SPLIT_FLAG from IO_RFID where STATION_CODE='12010'"));
+                string reply = Scan("12010", new[] { "345610001259" }, "G1001");
+                Assert.StartsWith("<RFIDResponse><Flag>1</Flag>", reply);
+                Assert.EndsWith("盘库扫描成功，345610001259目的地址为02-02-03", reply);
+                Assert.Equal("1 0", string.Join(" ", Db.Rows("select SPLIT_FLAG from IO_RFID order by STATION_CODE").Cast<System.Data.DataRow>().Select(row => row[0])));
+                Assert.Empty(Db.Moves());
+            }
+            finally
+            {
+                DbHelperSQL.ExecuteSql("delete from IO_RFID where STATION_CODE='12020'");
+            }
         }
 
         [Fact]
