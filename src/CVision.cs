@@ -102,7 +102,7 @@ namespace SelraLix
                     // is returned as is when the call fails.
                     getUserBind.DATA jubind = new Base().DeSerialize<getUserBind.DATA>(sResult);
                     if (!bResult)
-                        return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", sResult);
+                        return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", System.Security.SecurityElement.Escape(sResult));
                     
                     // A missing or empty binding list is treated as an error rather than as
                     // nothing to label.
@@ -265,7 +265,7 @@ namespace SelraLix
                                 bResult = wsubind4.Notify(task_no, box_barcode, out sResult);
                                 getUserBind.DATA jubind4 = new Base().DeSerialize<getUserBind.DATA>(sResult);
                                 if (!bResult)
-                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", sResult);
+                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", System.Security.SecurityElement.Escape(sResult));
 
                                 if (!(jubind4 != null && jubind4.BINDS != null && jubind4.BINDS.Count > 0))
                                 {
@@ -315,7 +315,7 @@ namespace SelraLix
                                 bResult = wsubind5.Notify(task_no, box_barcode, out sResult);
                                 getUserBind.DATA jubind5 = new Base().DeSerialize<getUserBind.DATA>(sResult);
                                 if (!bResult)
-                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", sResult);
+                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", System.Security.SecurityElement.Escape(sResult));
 
                                 if (!(jubind5 != null && jubind5.BINDS != null && jubind5.BINDS.Count > 0))
                                 {
@@ -366,7 +366,7 @@ namespace SelraLix
                                 bResult = wsubind6.Notify(task_no, box_barcode, out sResult);
                                 getUserBind.DATA jubind6 = new Base().DeSerialize<getUserBind.DATA>(sResult);
                                 if (!bResult)
-                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", sResult);
+                                    return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", System.Security.SecurityElement.Escape(sResult));
 
                                 if (!(jubind6 != null && jubind6.BINDS != null && jubind6.BINDS.Count > 0))
                                 {
@@ -427,8 +427,8 @@ namespace SelraLix
                 sResult = ex.Message;
                 Debug.WriteLine("VISIONRequestWithReturn Exception sResult = " + sResult);
             }
-            // On success Message carries whatever the last downstream call wrote into sResult.
-            return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", sResult);
+            // On success Message carries whatever the last downstream call wrote into sResult, escaped as text.
+            return string.Format("<MVResponse><Flag>{0}</Flag><Message>{1}</Message></MVResponse>", bResult ? "1" : "0", System.Security.SecurityElement.Escape(sResult));
         }
 
         /// <summary>
