@@ -81,7 +81,7 @@ namespace SelraLix.WCS {
             {
                 bRet = false;
 
-                sState = string.Format(ex.Message);
+                sState = ex.Message;
             }
             finally
             {

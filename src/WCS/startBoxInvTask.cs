@@ -92,9 +92,7 @@ namespace SelraLix.WCS {
                     return bRet;
                 }
 
-                // The warehouse code sent down is this fixed literal, not the WH_ID from the
-                // request.
-                bRet = START_BOXINVTASK("6000001378", _inPara.TASK_NO, _inPara.LOC_LIST, sXmlIn, out sState);
+                bRet = START_BOXINVTASK(_inPara.WH_ID, _inPara.TASK_NO, _inPara.LOC_LIST, sXmlIn, out sState);
 
             }
 
@@ -102,7 +100,7 @@ namespace SelraLix.WCS {
             {
                 bRet = false;
 
-                sState = string.Format(ex.Message);
+                sState = ex.Message;
             }
             finally
             {
