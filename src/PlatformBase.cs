@@ -192,11 +192,18 @@ namespace SelraLix
         /// WMS作业流水号
         /// </summary>
         /// <returns></returns>
+        private static long _lastOperNo;
+        private static readonly object _operNoLock = new object();
+
         public string GetOperNo()
         {
             // Ticks count 100-nanosecond units, so one second adds 10,000,000. Calls made close
-            // together can return the same number.
-            return DateTime.Now.Ticks.ToString();
+            // together get the last number plus one, so no two operations share a number.
+            lock (_operNoLock)
+            {
+                _lastOperNo = Math.Max(DateTime.Now.Ticks, _lastOperNo + 1);
+                return _lastOperNo.ToString();
+            }
         }
 
 

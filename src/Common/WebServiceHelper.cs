@@ -48,6 +48,8 @@ namespace SelraLix.Common
                 // so each call costs a download and a compile.
                 Stream stream = wc.OpenRead(sUrl);
                 ServiceDescription sd = ServiceDescription.Read(stream);
+                stream.Close();
+                wc.Dispose();
                 ServiceDescriptionImporter sdi = new ServiceDescriptionImporter();
                 sdi.AddServiceDescription(sd, "", "");
                 CodeNamespace cn = new CodeNamespace();

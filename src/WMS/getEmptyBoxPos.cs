@@ -43,7 +43,7 @@ namespace SelraLix.WMS
             catch (Exception ex)
             {
                 bRet = false;
-                sResult = string.Format(ex.Message);
+                sResult = ex.Message;
             }
             return bRet;
         }

@@ -42,7 +42,7 @@ namespace SelraLix.WMS
             catch (Exception ex)
             {
                 bRet = false;
-                sResult = string.Format(ex.Message);
+                sResult = ex.Message;
             }
             return bRet;
 

@@ -132,7 +132,7 @@ namespace SelraLix.WMS {
             {
                 bRet = false;
 
-                sResult = string.Format(ex.Message);
+                sResult = ex.Message;
             }
 
             return bRet;
