@@ -188,13 +188,13 @@ namespace SelraLix
         }
 
         #region Utility
+        private static long _lastOperNo;
+        private static readonly object _operNoLock = new object();
+
         /// <summary>
         /// WMS作业流水号
         /// </summary>
         /// <returns></returns>
-        private static long _lastOperNo;
-        private static readonly object _operNoLock = new object();
-
         public string GetOperNo()
         {
             // Ticks count 100-nanosecond units, so one second adds 10,000,000. Calls made close
