@@ -1,8 +1,3 @@
-using System;
-using System.Windows.Forms;
-using System.ServiceModel;
-using System.ServiceModel.Channels;
-
 namespace SelraLix.Common
 {
     using System;

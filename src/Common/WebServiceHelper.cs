@@ -1,12 +1,3 @@
-using System;
-using System.Linq;
-using System.Text;
-using System.Net;
-using System.Web.Services.Description;
-using System.CodeDom.Compiler;
-using System.Web.Services.Protocols;
-using System.Reflection;
-
 namespace SelraLix.Common
 {
     using System;
