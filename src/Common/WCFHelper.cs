@@ -19,7 +19,7 @@ namespace SelraLix.Common
             return Create<T>(url, "WSHttpBinding");
         }
 
-        public static T Create<T>(string url, string bing)
+        public static T Create<T>(string url, string bindingName)
         {
             // An empty url only shows a message; execution continues and EndpointAddress then
             // throws, so the caller gets default(T) after a second message.
@@ -29,7 +29,7 @@ namespace SelraLix.Common
             try
             {
                 EndpointAddress address = new EndpointAddress(url);
-                System.ServiceModel.Channels.Binding binding = CreateBinding(bing);
+                System.ServiceModel.Channels.Binding binding = CreateBinding(bindingName);
                 ChannelFactory<T> connFactory = new ChannelFactory<T>(binding, address);
                 return connFactory.CreateChannel();
             }
@@ -49,50 +49,50 @@ namespace SelraLix.Common
             // ChannelFactory then throws, which Create reports and turns into default(T).
             if (binding.ToLower() == "basichttpbinding")
             {
-                BasicHttpBinding binding2 = new BasicHttpBinding();
+                BasicHttpBinding basicHttpBinding = new BasicHttpBinding();
                 // 65535000 bytes is about 62.5 MB, raising the default limit so large XML replies
                 // are not rejected.
-                binding2.MaxReceivedMessageSize = 65535000L;
+                basicHttpBinding.MaxReceivedMessageSize = 65535000L;
                 // Five minutes and one second for both send and receive.
-                binding2.SendTimeout = new TimeSpan(0, 5, 1);
-                binding2.ReceiveTimeout = new TimeSpan(0, 5, 1);
-                result = binding2;
+                basicHttpBinding.SendTimeout = new TimeSpan(0, 5, 1);
+                basicHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 1);
+                result = basicHttpBinding;
             }
             else if (binding.ToLower() == "netnamedpipebinding")
             {
-                NetNamedPipeBinding binding3 = new NetNamedPipeBinding();
-                result = binding3;
+                NetNamedPipeBinding netNamedPipeBinding = new NetNamedPipeBinding();
+                result = netNamedPipeBinding;
             }
             else if (binding.ToLower() == "nettcpbinding")
             {
-                NetTcpBinding binding4 = new NetTcpBinding();
-                binding4.MaxReceivedMessageSize = 65535000L;
+                NetTcpBinding netTcpBinding = new NetTcpBinding();
+                netTcpBinding.MaxReceivedMessageSize = 65535000L;
                 // Security is turned off so the TCP channel connects without Windows credentials
                 // on either side.
-                binding4.Security.Mode = SecurityMode.None;
-                result = binding4;
+                netTcpBinding.Security.Mode = SecurityMode.None;
+                result = netTcpBinding;
             }
             else if (binding.ToLower() == "wsdualhttpbinding")
             {
-                WSDualHttpBinding binding5 = new WSDualHttpBinding();
-                binding5.MaxReceivedMessageSize = 65535000L;
-                result = binding5;
+                WSDualHttpBinding wsDualHttpBinding = new WSDualHttpBinding();
+                wsDualHttpBinding.MaxReceivedMessageSize = 65535000L;
+                result = wsDualHttpBinding;
             }
             else if (binding.ToLower() == "wsfederationhttpbinding")
             {
-                WSFederationHttpBinding binding6 = new WSFederationHttpBinding();
-                binding6.MaxReceivedMessageSize = 65535000L;
-                result = binding6;
+                WSFederationHttpBinding wsFederationHttpBinding = new WSFederationHttpBinding();
+                wsFederationHttpBinding.MaxReceivedMessageSize = 65535000L;
+                result = wsFederationHttpBinding;
             }
             else if (binding.ToLower() == "wshttpbinding")
             {
                 // Despite the name, "WSHttpBinding" yields a BasicHttpBinding with no security, so
                 // the default Create path talks plain SOAP 1.1 over HTTP.
-                BasicHttpBinding binding7 = new BasicHttpBinding(BasicHttpSecurityMode.None);
-                binding7.MaxReceivedMessageSize = 65535000L;
-                binding7.SendTimeout = new TimeSpan(0, 5, 1);
-                binding7.ReceiveTimeout = new TimeSpan(0, 5, 1);
-                result = binding7;
+                BasicHttpBinding basicHttpBinding = new BasicHttpBinding(BasicHttpSecurityMode.None);
+                basicHttpBinding.MaxReceivedMessageSize = 65535000L;
+                basicHttpBinding.SendTimeout = new TimeSpan(0, 5, 1);
+                basicHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 1);
+                result = basicHttpBinding;
             }
             return result;
         }
