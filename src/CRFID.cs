@@ -8,8 +8,7 @@ using Matrix.Utility;
 using RGD.DBUtility;
 using System.Linq;
 using System.Data;
-using GetInOutCheckInfo = SelraLix.WMS.getInOutCheckInfo;
-using GetInStackLocation = SelraLix.WMS.getInStackLocation;
+using SelraLix.WMS;
 
 
 namespace SelraLix
@@ -178,7 +177,7 @@ namespace SelraLix
 
             // The value "-" stored in SOURCE_CELL_CODE is treated as an empty source cell.
             string source_cell_code = dv[0][0].ToString() == "-" ? "" : dv[0][0].ToString();
-            var obj = new GetInOutCheckInfo();
+            var checkInfo = new getInOutCheckInfo();
 
             Matrix.Utility.LogUtil.WriteLog("", task_no + ":扫描验证启动时间");
             if (task_type == "Out")
@@ -186,16 +185,16 @@ namespace SelraLix
                 Matrix.Utility.LogUtil.WriteLog("", task_no + ":扫描验证启动时间");
                 // For Out tasks, the boxes are checked first without goods codes. A failure
                 // returns without issuing any move.
-                blnResult = obj.Notify(task_no, "02", source_cell_code, boxrfid, string.Empty, out strReturnVal);
+                blnResult = checkInfo.Notify(task_no, "02", source_cell_code, boxrfid, string.Empty, out strReturnVal);
                 if (!blnResult)
                 {
                     return string.Format("<RFIDResponse><Flag>{0}</Flag><Message>{1}</Message></RFIDResponse>返库验证失败", blnResult ? "1" : "0", strReturnVal);
                 }
             }
-            blnResult = obj.Notify(task_no, "02", source_cell_code, boxrfid, goodsrfids, out strReturnVal);
-            // ds is taken from the WMS reply even when Notify failed. The later uses guard against
-            // null.
-            var ds = new Base().DeSerialize<GetInOutCheckInfo.DATA>(strReturnVal);
+            blnResult = checkInfo.Notify(task_no, "02", source_cell_code, boxrfid, goodsrfids, out strReturnVal);
+            // checkData is taken from the WMS reply even when Notify failed. The later uses guard
+            // against null.
+            var checkData = new Base().DeSerialize<getInOutCheckInfo.DATA>(strReturnVal);
             if (task_type == "Inventory")
             {
                 if (blnResult)
@@ -211,47 +210,47 @@ namespace SelraLix
 
             if (blnResult)
             {
-                var ss = new GetInStackLocation();
-                GetInStackLocation.DATA point = new Base().DeSerialize<GetInStackLocation.DATA>(strReturnVal);
+                var stackLocation = new getInStackLocation();
+                getInStackLocation.DATA point = new Base().DeSerialize<getInStackLocation.DATA>(strReturnVal);
                 // Substring(0,5) throws when the first raw code is shorter than 5 characters.
                 // This check uses the raw first node, not the sorted list.
                 if (BoxRFIDNodes.Count > 0 && BoxRFIDNodes[0].InnerText.Substring(0,5) == "34005" ||  equip_type == "05")
                 {
                     // A second WMS call asks for a storage slot, and its reply replaces point.
                     // That LOC_NO becomes the move target; without a slot the box is refused.
-                    blnResult = ss.Notify(task_no, boxrfid, string.Empty, out strReturnVal);
-                    point = new Base().DeSerialize<GetInStackLocation.DATA>(strReturnVal);
+                    blnResult = stackLocation.Notify(task_no, boxrfid, string.Empty, out strReturnVal);
+                    point = new Base().DeSerialize<getInStackLocation.DATA>(strReturnVal);
                     if (!blnResult)
                     {
-                        StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Move).ToString(), bindingdeviceid, "12001", boxrfid, ds != null ? ds.BOX_LABLE : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                        StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Move).ToString(), bindingdeviceid, "12001", boxrfid, checkData != null ? checkData.BOX_LABLE : string.Empty, 0, "", false, false, checkData != null && checkData.IS_LASTBOX == "1", 1, ref strReturnVal);
                         return string.Format("<RFIDResponse><Flag>{0}</Flag><Message>{1}</Message></RFIDResponse>", blnResult ? "1" : "0", strReturnVal);
                     }
-                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, point.LOC_NO, boxrfid, ds != null ? ds.BOX_LABLE : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, point.LOC_NO, boxrfid, checkData != null ? checkData.BOX_LABLE : string.Empty, 0, "", false, false, checkData != null && checkData.IS_LASTBOX == "1", 1, ref strReturnVal);
                 }
                 else
                 {
                     // Other boxes are sent to "12003", labelled with the smallest box code.
-                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, "12003", boxrfid, boxcodes.Count > 0 ? boxcodes[0].ToString() : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                    StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Up).ToString(), bindingdeviceid, "12003", boxrfid, boxcodes.Count > 0 ? boxcodes[0].ToString() : string.Empty, 0, "", false, false, checkData != null && checkData.IS_LASTBOX == "1", 1, ref strReturnVal);
                 }
                 var dv2 = DbHelperSQL.Query("select * from T_InTask_QTY").Tables[0].DefaultView;
                 if (dv2.Count > 0)
                 {
                     var temp = 0;
-                    var a = 0;
+                    var remaining = 0;
                     // The remaining inbound quantity is reduced by the number of boxes for type
                     // "05", and by the number of goods codes otherwise. It is clamped at 0.
-                    if(equip_type == "05") { a = int.Parse(dv2[0]["count"].ToString()) - BoxRFIDNodes.Count; }
-                    else { a = int.Parse(dv2[0]["count"].ToString()) - GoodsCodeNodes.Count; }
-                    if (a > 0)
+                    if(equip_type == "05") { remaining = int.Parse(dv2[0]["count"].ToString()) - BoxRFIDNodes.Count; }
+                    else { remaining = int.Parse(dv2[0]["count"].ToString()) - GoodsCodeNodes.Count; }
+                    if (remaining > 0)
                     {
-                        temp = a;
+                        temp = remaining;
                     }
                     DbHelperSQL.ExecuteSql(@"update T_InTask_QTY set count=" + temp);
                 }
             }
             else
             {
-                StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Move).ToString(), bindingdeviceid, "12001", boxrfid, ds != null ? ds.BOX_LABLE : string.Empty, 0, "", false, false, ds != null && ds.IS_LASTBOX == "1", 1, ref strReturnVal);
+                StaticClass.CreateMove(task_no, ((int)Enum.CONTROL_TYPE.Move).ToString(), bindingdeviceid, "12001", boxrfid, checkData != null ? checkData.BOX_LABLE : string.Empty, 0, "", false, false, checkData != null && checkData.IS_LASTBOX == "1", 1, ref strReturnVal);
 
             }
             // The station's source cell is cleared only after a successful scan, so a failed scan
