@@ -158,7 +158,7 @@ namespace SelraLix
                     Debug.WriteLine("VISIONRequestWithReturn IS_PAST pickuplocation = " + pickuplocation);
                     // The picking flag from the station row is passed through, so a box can be
                     // marked for both labelling and picking.
-                    StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Paste).ToString("d"), "12030", "17001",
+                    StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Paste.ToString("d"), "12030", "17001",
                        dvw[0]["BOX_BARCODE"].ToString(), pickuplocation, equipType, (bool)dvw[0]["IS_PICKUP"], false, false, ref sResult);
                 }
                 else
@@ -189,7 +189,7 @@ namespace SelraLix
                         Debug.WriteLine("VISIONRequestWithReturn IS_PICKUP pickuplocation = " + pickuplocation);
                         // Unlike the labelling path, a picking move may be issued with a mask of 0
                         // when nothing matched.
-                        StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.PickUp).ToString("d"), "12030", "17002",
+                        StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.PickUp.ToString("d"), "12030", "17002",
                               dvw[0]["BOX_BARCODE"].ToString(), pickuplocation, equipType, true, false, false, ref sResult);
                     }
                     else
@@ -221,26 +221,26 @@ namespace SelraLix
                         switch (io.OUT_MODE)
                         {
                             case "1"://出库
-                                bResult = StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Move).ToString("d"), "12030", "12032", box_barcode, ref sResult);
+                                bResult = StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Move.ToString("d"), "12030", "12032", box_barcode, ref sResult);
                                 break;
                             case "2":
                                 // Query is used to run the update and its result set is ignored.
                                 DbHelperSQL.Query("update t_warehouse set f_lastbox_barcode='" + SqlText(box_barcode) + "'");
-                                bResult = StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Move).ToString("d"), "12030", "12002", box_barcode, ref sResult);
+                                bResult = StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Move.ToString("d"), "12030", "12002", box_barcode, ref sResult);
                                 break;
                             case "3"://回库
                                 DbHelperSQL.Query("update t_warehouse set f_lastbox_barcode='" + SqlText(box_barcode) + "'");
                                 // REPICK_ARRAY holds goods barcodes to pick again; each one found
                                 // among the scanned barcodes sets its slot bit.
-                                string[] waitingStations = io.REPICK_ARRAY.Split(',');
+                                string[] repick_barcodes = io.REPICK_ARRAY.Split(',');
 
-                                foreach (string waitingStation in waitingStations)
+                                foreach (string repick_barcode in repick_barcodes)
                                 {
                                     foreach (string vs_barcode in barcodes)
                                     {
                                         int index = Int32.Parse(vs_barcode.Split(new char[] { ':' })[0]);
                                         string goods_barcode = vs_barcode.Split(new char[] { ':' })[1];
-                                        if (goods_barcode == waitingStation)
+                                        if (goods_barcode == repick_barcode)
                                         {
                                             int ipickuplocation = 1;
                                             for (int j = 1; j < index; j++)
@@ -253,7 +253,7 @@ namespace SelraLix
                                     }
                                 }
                                 Debug.WriteLine("VISIONRequestWithReturn IS_PICKUP pickuplocation = " + pickuplocation);
-                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.PickUp).ToString("d"), "12030", "17002"
+                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.PickUp.ToString("d"), "12030", "17002"
                                   , box_barcode, pickuplocation, equipType, true, false, false, ref sResult);
                                 break;
                             // Modes 4, 5 and 6 repeat the labelling match and differ only in the
@@ -306,7 +306,7 @@ namespace SelraLix
                                     }
                                 }
                                 Debug.WriteLine("VISIONRequestWithReturn IS_PAST pickuplocation = " + pickuplocation);
-                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Paste).ToString("d"), "12030", "17001",
+                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Paste.ToString("d"), "12030", "17001",
                                    box_barcode, pickuplocation, equipType, false, false, false, ref sResult);
                                 break;
                             case "5"://回库 上卷
@@ -356,7 +356,7 @@ namespace SelraLix
                                     }
                                 }
                                 Debug.WriteLine("VISIONRequestWithReturn IS_PAST pickuplocation = " + pickuplocation);
-                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Paste).ToString("d"), "12030", "17001",
+                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Paste.ToString("d"), "12030", "17001",
                                    box_barcode, pickuplocation, equipType, false, true, false, ref sResult);
 
                                 break;
@@ -407,7 +407,7 @@ namespace SelraLix
                                     }
                                 }
                                 Debug.WriteLine("VISIONRequestWithReturn IS_PAST pickuplocation = " + pickuplocation);
-                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), ((int)Enum.CONTROL_TYPE.Paste).ToString("d"), "12030", "17001",
+                                StaticClass.CreateMove(dvw_taskno[0]["f_TASK_NO"].ToString(), Enum.CONTROL_TYPE.Paste.ToString("d"), "12030", "17001",
                                    box_barcode, pickuplocation, equipType, true, false, false, ref sResult);
                                 break;
                         }
