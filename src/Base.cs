@@ -93,10 +93,10 @@ namespace SelraLix
             if (WCS_LOC_NO == "")
                 return "";
             int row = int.Parse(WCS_LOC_NO.Split('-')[0]);
-            int y = int.Parse(WCS_LOC_NO.Split('-')[1]);
-            int z = int.Parse(WCS_LOC_NO.Split('-')[2]);
+            int x = int.Parse(WCS_LOC_NO.Split('-')[1]);
+            int y = int.Parse(WCS_LOC_NO.Split('-')[2]);
 
-            int wms_index = (row - 1) * 162 + (y - 1) * 6 + (z - 1) + 1;
+            int wms_index = (row - 1) * 162 + (x - 1) * 6 + (y - 1) + 1;
             return string.Format("{0:D3}", wms_index);
         }
     }
